@@ -1,0 +1,10 @@
+namespace veldatroClientBase.Interfaces
+{
+    /// <summary>
+    /// Supplies the path of the running application.
+    /// </summary>
+    public interface IApplicationInfoService
+    {
+        string GetApplicationPath();
+    }
+}
