@@ -35,12 +35,20 @@ namespace veldatroClientBase.Services
             _EinstellungService = einstellungService;
             _ExceptionService = exceptionService;
 
-            var url = _EinstellungService.GetEinstellung().ServerUrl;
-            ServerUrl = string.IsNullOrEmpty(url) ? "https://backend.example" : url;
+            ServerUrl = _EinstellungService.GetEinstellung().ServerUrl;
         }
 
         #region Properties
-        public string ServerUrl { get; set; }
+        private string _ServerUrl;
+
+        /// <summary>
+        /// An empty value gives the built-in address.
+        /// </summary>
+        public string ServerUrl
+        {
+            get { return _ServerUrl; }
+            set { _ServerUrl = string.IsNullOrEmpty(value) ? "https://backend.example" : value; }
+        }
 
         public string BasePath => "api/Veldatro";
 
