@@ -1,8 +1,8 @@
 using System;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
-using solsaRo.Services;
-using solsaRo.Interfaces;
+using veldatroClientBase.Services;
+using veldatroClientBase.Interfaces;
 
 namespace solsaRo
 {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using System.Security.Cryptography;
-using solsaRo.Interfaces;
+using veldatroClientBase.Interfaces;
 using solsaRo.Services;
 
 namespace solsaRo

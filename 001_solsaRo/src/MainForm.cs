@@ -1,5 +1,5 @@
-using solsaRo.Extensions;
-using solsaRo.Interfaces;
+using veldatroClientBase.Services;
+using veldatroClientBase.Interfaces;
 using solsaRo.Services;
 using Microsoft.Extensions.Configuration;
 using System;

@@ -1,4 +1,4 @@
-using solsaRo.Services;
+using veldatroClientBase.Services;
 using System;
 using System.Threading;
 using System.Windows.Forms;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using solsaRo.Interfaces;
+using veldatroClientBase.Interfaces;
 using solsaRo.Services;
 
 namespace solsaRo {
