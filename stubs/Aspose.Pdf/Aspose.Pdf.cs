@@ -51,14 +51,11 @@ namespace Aspose.Pdf.Facades
             if (from > to)
                 throw new ArgumentOutOfRangeException(nameof(printerSettings), "No page to print between " + from + " and " + to + ".");
 
-            var settings = (PrinterSettings)printerSettings.Clone();
-            settings.PrintRange = PrintRange.AllPages;
-
             int page = from;
             using (var document = new PrintDocument())
             using (var font = new Font(FontFamily.GenericSansSerif, 12))
             {
-                document.PrinterSettings = settings;
+                document.PrinterSettings = printerSettings;
                 document.DefaultPageSettings = pageSettings;
                 document.PrintPage += (s, e) =>
                 {

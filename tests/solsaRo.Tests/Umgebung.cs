@@ -27,12 +27,12 @@ namespace solsaRo.Tests
         private readonly System.Windows.Forms.Timer _MeldungTimer = new System.Windows.Forms.Timer() { Interval = 100 };
         private Process _Server;
 
-        public Umgebung(string daten = "{ \"Codes\": [\"abc\"] }", string code = "abc", bool test = false, Action<Form> beiMeldung = null)
+        public Umgebung(string daten = "{ \"Codes\": [\"abc\"] }", string code = "abc", bool test = false)
         {
             Ordner = Path.Combine(Path.GetTempPath(), "solsaRo.Tests", Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Ordner);
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Ordner, "appdata"));
-            File.WriteAllText(Path.Combine(Ordner, "daten.json"), daten);
+            File.WriteAllText(Path.Combine(Ordner, "daten.json"), daten.Replace("{Ordner}", Ordner));
 
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -57,7 +57,7 @@ namespace solsaRo.Tests
             Provider = services.BuildServiceProvider();
             typeof(Initialize).GetField("_Provider", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Provider);
 
-            // Every message box (and a dialog that beiMeldung handles) is read and closed.
+            // Every message box is read and closed; BeiDialog gets every other modal dialog.
             _MeldungTimer.Tick += (s, a) =>
             {
                 foreach (var form in Application.OpenForms.Cast<Form>().ToList())
@@ -70,7 +70,7 @@ namespace solsaRo.Tests
                     }
                     else if (form.Modal)
                     {
-                        beiMeldung?.Invoke(form);
+                        BeiDialog?.Invoke(form);
                     }
                 }
             };
@@ -81,6 +81,7 @@ namespace solsaRo.Tests
         public string Url { get; }
         public ServiceProvider Provider { get; }
         public List<string> Meldungen { get; } = new List<string>();
+        public Action<Form> BeiDialog { get; set; }
 
         public T Get<T>() => Provider.GetRequiredService<T>();
 
