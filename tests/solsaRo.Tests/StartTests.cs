@@ -1,4 +1,9 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
+using veldatroClientBase.Services;
 using Xunit;
 
 namespace solsaRo.Tests
@@ -15,7 +20,63 @@ namespace solsaRo.Tests
                 Assert.StartsWith("Version: ", ((Label)Umgebung.Feld(mainForm, "lbVersion")).Text);
                 Assert.Equal("Manuelle Installation", ((Label)Umgebung.Feld(mainForm, "lMode")).Text);
                 Assert.Equal("Status: Testmodus", ((Label)Umgebung.Feld(mainForm, "lbStatus")).Text);
+                Assert.Empty(umgebung.Aufrufe("ClientSocket"));
             }
+        }
+
+        [Fact]
+        public void Logs_werden_geschrieben_und_ihr_Ordner_genannt()
+        {
+            using (var umgebung = new Umgebung(test: true))
+            {
+                var exceptionService = umgebung.Get<ExceptionService>();
+                var mainForm = umgebung.ZeigeMainForm();
+                var kennung = Guid.NewGuid().ToString();
+
+                exceptionService.LogInformation("Info " + kennung);
+                exceptionService.LogException(new InvalidOperationException("Fehler " + kennung));
+                ((Button)Umgebung.Feld(mainForm, "btnShowLogs")).PerformClick();
+
+                var ordner = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "logs");
+                Assert.Contains("Info " + kennung, File.ReadAllText(Path.Combine(ordner, $"info_{DateTime.Today:yyyyMMdd}.txt")));
+                Assert.Contains("Message: Fehler " + kennung, File.ReadAllText(Path.Combine(ordner, $"error_{DateTime.Today:yyyyMMdd}.txt")));
+                Assert.Equal("Die Logs liegen in " + ordner, umgebung.Meldungen.Single());
+            }
+        }
+
+        [Fact]
+        public void Application_Exit_meldet_ohne_Frage_ab()
+        {
+            using (var umgebung = new Umgebung())
+            {
+                umgebung.ZeigeMainForm();
+                Umgebung.WarteBis(() => umgebung.Get<VerbindungService>().GetStatustext() == "Verbunden");
+
+                Application.Exit();
+
+                Assert.Single(umgebung.Aufrufe("ClientShutdown"));
+                Assert.Empty(umgebung.Meldungen);
+            }
+        }
+
+        [Fact]
+        public void Ausnahmetext_nennt_innere_gesammelte_und_Ladefehler()
+        {
+            var exceptionService = new ExceptionService();
+
+            var text = exceptionService.GetFormattedExceptionText(new InvalidOperationException("außen", new ArgumentException("innen")));
+            Assert.Equal(2, text.Split(new[] { "*** Exception-End ***" }, StringSplitOptions.None).Length - 1);
+            Assert.True(text.IndexOf("Message: außen") < text.IndexOf("*** System.ArgumentException ***"));
+
+            text = exceptionService.GetFormattedExceptionText(new AggregateException(new Exception("eins"), new AggregateException(new Exception("zwei"))));
+            Assert.Contains("Message: eins", text);
+            Assert.Contains("Message: zwei", text);
+
+            text = exceptionService.GetFormattedExceptionText(new ReflectionTypeLoadException(new[] { typeof(string), null }, new Exception[] { new FileNotFoundException("fehlt") }));
+            Assert.Contains("Types:\r\nSystem.String\r\n\r\n", text);
+            Assert.Contains("Message: fehlt", text);
+
+            Assert.Null(exceptionService.GetFormattedExceptionText(null));
         }
     }
 }

@@ -25,6 +25,7 @@ namespace solsaRo.Tests
     {
         private readonly List<string> _Aufrufe = new List<string>();
         private readonly System.Windows.Forms.Timer _MeldungTimer = new System.Windows.Forms.Timer() { Interval = 100 };
+        private readonly HashSet<Form> _Dialoge = new HashSet<Form>();
         private Process _Server;
 
         public Umgebung(string daten = "{ \"Codes\": [\"abc\"] }", string code = "abc", bool test = false)
@@ -57,7 +58,7 @@ namespace solsaRo.Tests
             Provider = services.BuildServiceProvider();
             typeof(Initialize).GetField("_Provider", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Provider);
 
-            // Every message box is read and closed; BeiDialog gets every other modal dialog.
+            // Every message box is read and closed; BeiDialog gets every other modal dialog once.
             _MeldungTimer.Tick += (s, a) =>
             {
                 foreach (var form in Application.OpenForms.Cast<Form>().ToList())
@@ -68,9 +69,10 @@ namespace solsaRo.Tests
                             Meldungen.Add((string)Feld(form, "msgbox_text"));
                         form.Close();
                     }
-                    else if (form.Modal)
+                    else if (form.Modal && BeiDialog != null && _Dialoge.Add(form))
                     {
-                        BeiDialog?.Invoke(form);
+                        var beiDialog = BeiDialog;
+                        form.BeginInvoke(new Action(() => beiDialog(form)));
                     }
                 }
             };
