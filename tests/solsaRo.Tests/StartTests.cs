@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Threading;
 using System.Windows.Forms;
 using veldatroClientBase.Services;
 using Xunit;
@@ -47,16 +49,32 @@ namespace solsaRo.Tests
         [Fact]
         public void Application_Exit_meldet_ohne_Frage_ab()
         {
-            using (var umgebung = new Umgebung())
+            // Application.Exit ends the message loop of its thread for good, so the test runs on a
+            // thread of its own.
+            ExceptionDispatchInfo fehler = null;
+            var thread = new Thread(() =>
             {
-                umgebung.ZeigeMainForm();
-                Umgebung.WarteBis(() => umgebung.Get<VerbindungService>().GetStatustext() == "Verbunden");
+                try
+                {
+                    using (var umgebung = new Umgebung())
+                    {
+                        umgebung.ZeigeMainForm();
+                        Umgebung.WarteBis(() => umgebung.Get<VerbindungService>().GetStatustext() == "Verbunden");
 
-                Application.Exit();
+                        Application.Exit();
 
-                Assert.Single(umgebung.Aufrufe("ClientShutdown"));
-                Assert.Empty(umgebung.Meldungen);
-            }
+                        Assert.Single(umgebung.Aufrufe("ClientShutdown"));
+                        Assert.Empty(umgebung.Meldungen);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    fehler = ExceptionDispatchInfo.Capture(ex);
+                }
+            });
+            thread.Start();
+            thread.Join();
+            fehler?.Throw();
         }
 
         [Fact]
