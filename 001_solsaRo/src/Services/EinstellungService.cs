@@ -13,24 +13,29 @@ namespace solsaRo.Services
     public class EinstellungService : IEinstellungService
     {
         private readonly string _Dateiname;
+        private Einstellung _Einstellung;
 
         public EinstellungService()
         {
             _Dateiname = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "solsaRo", "einstellung.json");
         }
 
+        /// <summary>
+        /// Read from the file once; every REST call asks for it.
+        /// </summary>
         public Einstellung GetEinstellung()
         {
-            if (!File.Exists(_Dateiname))
-                return new Einstellung();
+            if (_Einstellung == null)
+                _Einstellung = File.Exists(_Dateiname) ? JsonConvert.DeserializeObject<Einstellung>(File.ReadAllText(_Dateiname)) : new Einstellung();
 
-            return JsonConvert.DeserializeObject<Einstellung>(File.ReadAllText(_Dateiname));
+            return _Einstellung;
         }
 
         public void SetEinstellung(Einstellung einstellung)
         {
             Directory.CreateDirectory(Path.GetDirectoryName(_Dateiname));
             File.WriteAllText(_Dateiname, JsonConvert.SerializeObject(einstellung, Formatting.Indented));
+            _Einstellung = einstellung;
         }
     }
 }
