@@ -85,7 +85,15 @@ namespace veldatroClientBase.Services.WebSockets
             {
                 if (!_IsDisposed)
                 {
-                    _ExceptionService.LogException(ex);
+                    // The log file is refused while another thread writes it; the error and the
+                    // end are handed on all the same, so the connection is made again.
+                    try
+                    {
+                        _ExceptionService.LogException(ex);
+                    }
+                    catch (IOException)
+                    {
+                    }
                     _OnError?.Invoke(this, ex);
                 }
             }
