@@ -96,5 +96,27 @@ namespace solsaRo.Tests
 
             Assert.Null(exceptionService.GetFormattedExceptionText(null));
         }
+
+        [Fact]
+        public void Gleichzeitige_Fehler_kommen_alle_ins_Log()
+        {
+            var exceptionService = new ExceptionService();
+            var marke = Guid.NewGuid().ToString("N");
+
+            // When the server goes away, several threads log their failures at the same moment.
+            var start = new ManualResetEventSlim();
+            var threads = Enumerable.Range(0, 4).Select(i => new Thread(() =>
+            {
+                start.Wait();
+                for (var j = 0; j < 50; j++)
+                    exceptionService.LogException(new Exception(marke));
+            })).ToList();
+            threads.ForEach(c => c.Start());
+            start.Set();
+            threads.ForEach(c => c.Join());
+
+            var log = Path.Combine(exceptionService.GetLogDirectory(), $"error_{DateTime.Today:yyyyMMdd}.txt");
+            Assert.Equal(200, File.ReadAllLines(log).Count(c => c == "Message: " + marke));
+        }
     }
 }

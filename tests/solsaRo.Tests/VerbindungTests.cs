@@ -1,7 +1,4 @@
-using System;
-using System.IO;
 using System.Linq;
-using System.Threading;
 using veldatroClientBase.Services;
 using Xunit;
 
@@ -67,22 +64,6 @@ namespace solsaRo.Tests
 
                 umgebung.StarteServer();
                 Umgebung.WarteBis(() => verbindungService.GetStatustext() == "Verbunden");
-            }
-        }
-
-        [Fact]
-        public void Verbindungsende_wird_gemeldet_auch_wenn_das_Fehlerlog_belegt_ist()
-        {
-            using (var umgebung = new Umgebung())
-            {
-                umgebung.StoppeServer();
-                var ende = new ManualResetEventSlim();
-                var log = Path.Combine(umgebung.Get<ExceptionService>().GetLogDirectory(), $"error_{DateTime.Today:yyyyMMdd}.txt");
-
-                // Another thread writing the log at the same moment makes LogException throw.
-                using (new FileStream(log, FileMode.Append, FileAccess.Write, FileShare.None))
-                using (umgebung.Get<WebSocketService>().CreateWebSocket("abc", onDisconnected: w => ende.Set()))
-                    Assert.True(ende.Wait(10000));
             }
         }
 

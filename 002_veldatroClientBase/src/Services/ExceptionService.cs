@@ -12,6 +12,10 @@ namespace veldatroClientBase.Services
     /// </summary>
     public class ExceptionService
     {
+        // File.AppendAllText refuses a file that another thread holds open, so the threads of
+        // this program write the logs one after another.
+        private static readonly object _LogSync = new object();
+
         public ExceptionService()
         {
         }
@@ -126,7 +130,8 @@ namespace veldatroClientBase.Services
             var errorLogFile = Path.Combine(GetLogDirectory(), string.Format("error_{0:yyyyMMdd}.txt", DateTime.Today));
             // File.AppendAllText creates the file if it is missing; an IO failure here is thrown
             // to the caller.
-            File.AppendAllText(errorLogFile, sb.ToString());
+            lock (_LogSync)
+                File.AppendAllText(errorLogFile, sb.ToString());
         }
 
         /// <summary>
@@ -142,7 +147,8 @@ namespace veldatroClientBase.Services
             sb.AppendLine("");
             sb.AppendLine("");
 
-            File.AppendAllText(errorLogFile, sb.ToString());
+            lock (_LogSync)
+                File.AppendAllText(errorLogFile, sb.ToString());
         }
     }
 }

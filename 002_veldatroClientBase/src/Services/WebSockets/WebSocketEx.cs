@@ -85,15 +85,7 @@ namespace veldatroClientBase.Services.WebSockets
             {
                 if (!_IsDisposed)
                 {
-                    // The log file is refused while another thread writes it; the error and the
-                    // end are handed on all the same, so the connection is made again.
-                    try
-                    {
-                        _ExceptionService.LogException(ex);
-                    }
-                    catch (IOException)
-                    {
-                    }
+                    _ExceptionService.LogException(ex);
                     _OnError?.Invoke(this, ex);
                 }
             }
