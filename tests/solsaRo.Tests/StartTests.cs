@@ -78,6 +78,40 @@ namespace solsaRo.Tests
         }
 
         [Fact]
+        public void Tray_oeffnet_und_Beenden_schliesst_erst_nach_Ja()
+        {
+            using (var umgebung = new Umgebung())
+            {
+                var mainForm = umgebung.ZeigeMainForm();
+                Umgebung.WarteBis(() => umgebung.Get<VerbindungService>().GetStatustext() == "Verbunden");
+                var tempDatei = umgebung.Get<TempService>().GetTempFileName("beenden.txt");
+                File.WriteAllText(tempDatei, "");
+                var log = Path.Combine(umgebung.Get<ExceptionService>().GetLogDirectory(), $"info_{DateTime.Today:yyyyMMdd}.txt");
+                Func<int> beendet = () => File.ReadAllLines(log).Count(c => c == "Beende solsaRo");
+                var vorher = beendet();
+
+                mainForm.Visible = false;
+                ((ToolStripMenuItem)Umgebung.Feld(mainForm, "tsmiDoOeffnen")).PerformClick();
+                Assert.True(mainForm.Visible);
+
+                umgebung.Antwort = "No";
+                ((ToolStripMenuItem)Umgebung.Feld(mainForm, "tsmiDoBeenden")).PerformClick();
+                Assert.False(mainForm.IsDisposed);
+                Assert.True(File.Exists(tempDatei));
+
+                umgebung.Antwort = "Yes";
+                ((ToolStripMenuItem)Umgebung.Feld(mainForm, "tsmiDoBeenden")).PerformClick();
+                Assert.True(mainForm.IsDisposed);
+                Assert.Equal(Enumerable.Repeat("Wollen Sie den solsaRo wirklich schließen?", 2), umgebung.Meldungen);
+                Assert.Equal(vorher + 1, beendet());
+                Assert.Null(Umgebung.Feld(umgebung.Get<VerbindungService>(), "_WebSocketEx"));
+                Umgebung.WarteBis(() => umgebung.Aufrufe("ClientShutdown").Any());
+                Assert.Single(umgebung.Aufrufe("ClientShutdown"));
+                Assert.False(File.Exists(tempDatei));
+            }
+        }
+
+        [Fact]
         public void Ausnahmetext_nennt_innere_gesammelte_und_Ladefehler()
         {
             var exceptionService = new ExceptionService();

@@ -58,7 +58,7 @@ namespace solsaRo.Tests
             Provider = services.BuildServiceProvider();
             typeof(Initialize).GetField("_Provider", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Provider);
 
-            // Every message box is read and closed; BeiDialog gets every other modal dialog once.
+            // Every message box is read, then answered with the button named Antwort or closed; BeiDialog gets every other modal dialog once.
             _MeldungTimer.Tick += (s, a) =>
             {
                 foreach (var form in Application.OpenForms.Cast<Form>().ToList())
@@ -67,7 +67,11 @@ namespace solsaRo.Tests
                     {
                         lock (Meldungen)
                             Meldungen.Add((string)Feld(form, "msgbox_text"));
-                        form.Close();
+                        var knopf = form.Controls.OfType<Button>().FirstOrDefault(c => c.Text == Antwort);
+                        if (knopf != null)
+                            knopf.PerformClick();
+                        else
+                            form.Close();
                     }
                     else if (form.Modal && BeiDialog != null && _Dialoge.Add(form))
                     {
@@ -84,6 +88,7 @@ namespace solsaRo.Tests
         public ServiceProvider Provider { get; }
         public List<string> Meldungen { get; } = new List<string>();
         public Action<Form> BeiDialog { get; set; }
+        public string Antwort { get; set; }
 
         public T Get<T>() => Provider.GetRequiredService<T>();
 

@@ -34,9 +34,9 @@ namespace veldatroClientBase.Services
             if (!Directory.Exists(_TempPath))
                 return;
 
-            // Only files directly in the root are deleted; GUID subfolders stay, and files that
-            // cannot be deleted are skipped.
-            var files = Directory.GetFiles(_TempPath, "*.*");
+            // The files of the GUID subfolders are deleted too; files that cannot be deleted are
+            // skipped.
+            var files = Directory.GetFiles(_TempPath, "*.*", SearchOption.AllDirectories);
             foreach (var file in files)
             {
                 try
