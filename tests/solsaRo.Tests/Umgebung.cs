@@ -58,7 +58,8 @@ namespace solsaRo.Tests
             Provider = services.BuildServiceProvider();
             typeof(Initialize).GetField("_Provider", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Provider);
 
-            // Every message box is read, then answered with the button named Antwort or closed; BeiDialog gets every other modal dialog once.
+            // Every message box is read, then answered with the button named Antwort or closed;
+            // BeiDialog gets every other modal dialog once.
             _MeldungTimer.Tick += (s, a) =>
             {
                 foreach (var form in Application.OpenForms.Cast<Form>().ToList())
