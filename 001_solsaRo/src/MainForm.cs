@@ -132,33 +132,40 @@ namespace solsaRo
             string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Programs), "pellelix AG\\solsaRo.appref-ms");
 
             key.SetValue("solsaRo", path);
+            key.Close();
         }
 
         private void Timer()
         {
             _Timer++;
 
-            // With one tick per minute, the tenth tick checks jobs and resets the counter, so
+            // With one tick per minute, the tenth tick resets the counter and checks jobs, so
             // CheckTasks runs every 10 minutes.
-            if (_Timer == 10)
+            try
             {
-                _VerbindungService.CheckTasks();
-                _Timer = 0;
-            }
-
-            // The timer re-arms itself. Each run waits 60 seconds and then calls Timer again on a
-            // thread-pool thread, not the UI thread. The second continuation sees the first one's
-            // task, so an exception from CheckTasks is logged and sent to the service there.
-            Task.Delay(1000 * 60/*60 Sekunden*/)
-                .ContinueWith(t => Timer())
-                .ContinueWith(async t =>
+                if (_Timer == 10)
                 {
-                    if (t.Exception != null)
+                    _Timer = 0;
+                    _VerbindungService.CheckTasks();
+                }
+            }
+            finally
+            {
+                // The timer re-arms itself, also when CheckTasks throws. Each run waits 60 seconds
+                // and then calls Timer again on a thread-pool thread, not the UI thread. The second
+                // continuation sees the first one's task, so an exception from CheckTasks is
+                // logged and sent to the service there.
+                Task.Delay(1000 * 60/*60 Sekunden*/)
+                    .ContinueWith(t => Timer())
+                    .ContinueWith(async t =>
                     {
-                        _ExceptionService.LogException(t.Exception);
-                        await _RestService.OnErrorAsync(t.Exception);
-                    }
-                });
+                        if (t.Exception != null)
+                        {
+                            _ExceptionService.LogException(t.Exception);
+                            await _RestService.OnErrorAsync(t.Exception);
+                        }
+                    });
+            }
         }
 
         private void MainForm_Shown(object sender, EventArgs e)

@@ -40,7 +40,7 @@ namespace solsaRo
                         await restService.OnErrorAsync(a.Exception);
                     });
 
-                    AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(async (s, a) =>
+                    AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler((s, a) =>
                     {
                         if (!(a.ExceptionObject is Exception innerException)) return;
                         // Non-UI exceptions are wrapped so the log and report state whether the
@@ -49,8 +49,11 @@ namespace solsaRo
 
                         exceptionService.LogException(exception);
 
+                        // Waited for, because a terminating runtime ends the process as soon as
+                        // this handler returns. The report runs on a pool thread, so it never waits
+                        // for the blocked thread's synchronization context.
                         RestService restManager = Initialize.GetService<RestService>();
-                        await restManager.OnErrorAsync(exception);
+                        System.Threading.Tasks.Task.Run(() => restManager.OnErrorAsync(exception)).Wait();
                     });
 
                     Application.EnableVisualStyles();

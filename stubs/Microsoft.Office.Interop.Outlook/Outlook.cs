@@ -105,6 +105,7 @@ namespace Microsoft.Office.Interop.Outlook
         Inspector GetInspector { get; }
         string Body { get; set; }
         void Send();
+        void Save();
         void Display();
     }
 }

@@ -333,8 +333,8 @@ namespace solsaRo.Services
                 appointmentItem.Body = item.FeldText;
             }
 
-            // DoAnzeigen has priority over DoSpeichern. If neither is set, the appointment is
-            // neither shown nor sent.
+            // DoAnzeigen has priority over DoSpeichern, which sends a meeting and saves a plain
+            // appointment. If neither is set, the appointment is neither shown nor stored.
             if (item.DoAnzeigen)
 			{
 				appointmentItem.Display();
@@ -343,7 +343,10 @@ namespace solsaRo.Services
 			{
 				try
 				{
-				    appointmentItem.Send();
+				    if (string.IsNullOrEmpty(item.FeldAn))
+				        appointmentItem.Save();
+				    else
+				        appointmentItem.Send();
 				}
 				catch (System.Runtime.InteropServices.COMException exception)
 				{

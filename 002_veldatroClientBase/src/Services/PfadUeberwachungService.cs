@@ -84,6 +84,10 @@ namespace veldatroClientBase.Services
                         continue;
                     }
 
+                    // A dropped item is skipped until its file is gone.
+                    if (item.ErrorCount > 6)
+                        continue;
+
                     try
                     {
                         // Write-Time checken
@@ -111,20 +115,13 @@ namespace veldatroClientBase.Services
                     catch (Exception ex)
                     {
                         _ExceptionService.LogException(ex);
-                        // Retry budget: ErrorCount counts 0 through 5 over six failures; the
-                        // seventh failure drops the item and reports it to the server.
-                        if (item.ErrorCount > 5)
+                        // Retry budget: six failures are retried; the seventh drops the item and
+                        // reports it to the server. It stays listed, so the rescan does not queue
+                        // the file again with a new budget.
+                        item.ErrorCount++;
+                        if (item.ErrorCount > 6)
                         {
-                            lock (_FileCreatedList)
-                            {
-                                _FileCreatedList.Remove(item);
-                            }
-
                             await _RestService.OnErrorAsync(ex);
-                        }
-                        else
-                        {
-                            item.ErrorCount++;
                         }
                     }
                 }

@@ -89,7 +89,7 @@ namespace veldatroClientBase.Services
             }
             if (reRun)
             {
-                Run<T>(taskTyp,idTask, action);
+                await Run<T>(taskTyp,idTask, action);
             }
         }
 

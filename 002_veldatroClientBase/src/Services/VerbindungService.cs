@@ -136,10 +136,11 @@ namespace veldatroClientBase.Services
             }
             else
             {
-                // The socket is created on a worker thread so the caller does not wait for it.
+                // The socket is created on a worker thread so the caller does not wait for it. A
+                // socket stored meanwhile by an earlier call is disposed when this one replaces it.
                 System.Threading.Tasks.Task.Run(() =>
                 {
-                    _WebSocketEx = _WebSocketService.CreateWebSocket(
+                    Interlocked.Exchange(ref _WebSocketEx, _WebSocketService.CreateWebSocket(
                         einstellung.ClientCode,
                          onConnected: w => { },
                          onMessage: async (WebSocketEx w, string message) =>
@@ -176,7 +177,7 @@ namespace veldatroClientBase.Services
                                 DoVerbindungHerstellen();
                             });
                         }
-                        );
+                        ))?.Dispose();
                 });
             }
         }
