@@ -42,7 +42,7 @@ namespace solsaRo
             collection.AddSingleton<CTIService>();
             collection.AddSingleton<MainForm>();
             // Transient forms and services give a new instance on each request.
-            collection.AddTransient<lText>();
+            collection.AddTransient<TestEMailForm>();
             collection.AddTransient<TestTerminForm>();
             collection.AddTransient<TestDruckenForm>();
             collection.AddTransient<DokumentDragDropService>();

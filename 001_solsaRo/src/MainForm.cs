@@ -293,7 +293,7 @@ namespace solsaRo
 
         private void tsmiTestEMail_Click(object sender, EventArgs e)
         {
-            using (var form = Initialize.GetService<lText>())
+            using (var form = Initialize.GetService<TestEMailForm>())
             {
                 form.ShowDialog();
             }

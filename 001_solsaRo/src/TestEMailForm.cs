@@ -9,16 +9,16 @@ namespace solsaRo {
 	/// <summary>
 	/// Testformular für das Erstellen einer E-Mail
 	/// </summary>
-	public partial class lText : Form {
+	public partial class TestEMailForm : Form {
 		private readonly OutlookService _OutlookService;
 		private readonly IExceptionDialogService _ExceptionDialogService;
 
 		/// <summary>
-		/// Erstellt eine Instanz von lText
+		/// Erstellt eine Instanz von TestEMailForm
 		/// </summary>
 		/// <param name="taskHandlers">TaskHandler-Liste</param>
 		/// <param name="exceptionDialogService">Exception Dialog</param>
-		public lText(IEnumerable<ITaskHandler> taskHandlers, IExceptionDialogService exceptionDialogService) {
+		public TestEMailForm(IEnumerable<ITaskHandler> taskHandlers, IExceptionDialogService exceptionDialogService) {
 			this.InitializeComponent();
 
 			this._OutlookService = taskHandlers.OfType<OutlookService>().First();

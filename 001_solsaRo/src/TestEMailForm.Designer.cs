@@ -1,5 +1,5 @@
 namespace solsaRo {
-    partial class lText {
+    partial class TestEMailForm {
         /// <summary>
         /// Erforderliche Designervariable.
         /// </summary>
@@ -35,7 +35,7 @@ namespace solsaRo {
             this.btnDateiEntfernen = new System.Windows.Forms.Button();
             this.btnErstellen = new System.Windows.Forms.Button();
             this.tbText = new System.Windows.Forms.TextBox();
-            this.lNachricht = new System.Windows.Forms.Label();
+            this.lText = new System.Windows.Forms.Label();
             this.SuspendLayout();
             // 
             // lEmpfaenger
@@ -156,16 +156,16 @@ namespace solsaRo {
             this.tbText.Size = new System.Drawing.Size(387, 291);
             this.tbText.TabIndex = 11;
             // 
-            // lNachricht
-            // 
-            this.lNachricht.AutoSize = true;
-            this.lNachricht.Location = new System.Drawing.Point(12, 67);
-            this.lNachricht.Name = "lNachricht";
-            this.lNachricht.Size = new System.Drawing.Size(28, 13);
-            this.lNachricht.TabIndex = 0;
-            this.lNachricht.Text = "Text";
-            // 
             // lText
+            // 
+            this.lText.AutoSize = true;
+            this.lText.Location = new System.Drawing.Point(12, 67);
+            this.lText.Name = "lText";
+            this.lText.Size = new System.Drawing.Size(28, 13);
+            this.lText.TabIndex = 0;
+            this.lText.Text = "Text";
+            // 
+            // TestEMailForm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
@@ -180,14 +180,14 @@ namespace solsaRo {
             this.Controls.Add(this.tbAnlage);
             this.Controls.Add(this.lAnlage);
             this.Controls.Add(this.tbBetreff);
-            this.Controls.Add(this.lNachricht);
+            this.Controls.Add(this.lText);
             this.Controls.Add(this.lBetreff);
             this.Controls.Add(this.tbEmpfaenger);
             this.Controls.Add(this.lEmpfaenger);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
-            this.Name = "lText";
+            this.Name = "TestEMailForm";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Test E-Mail erstellen";
             this.ResumeLayout(false);
@@ -208,6 +208,6 @@ namespace solsaRo {
         private System.Windows.Forms.Button btnDateiEntfernen;
         private System.Windows.Forms.Button btnErstellen;
         private System.Windows.Forms.TextBox tbText;
-        private System.Windows.Forms.Label lNachricht;
+        private System.Windows.Forms.Label lText;
     }
 }
