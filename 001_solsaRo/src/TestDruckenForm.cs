@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing.Printing;
+using System.Linq;
 using System.Windows.Forms;
 using veldatroClientBase.Interfaces;
 using solsaRo.Services;
@@ -18,10 +19,10 @@ namespace solsaRo
 
             // First throws if no AufgabeService is among the handlers, so the form cannot be built
             // without one.
-            this._AufgabeService = System.Linq.Enumerable.First<AufgabeService>(System.Linq.Enumerable.OfType<AufgabeService>(taskHandlers));
+            this._AufgabeService = taskHandlers.OfType<AufgabeService>().First();
             this._ExceptionDialogService = exceptionDialogService;
 
-            this.cbDrucker.Items.AddRange(System.Linq.Enumerable.ToArray<string>(System.Linq.Enumerable.OfType<string>((System.Collections.IEnumerable) PrinterSettings.InstalledPrinters)));
+            this.cbDrucker.Items.AddRange(PrinterSettings.InstalledPrinters.OfType<string>().ToArray());
         }
 
         /// <summary>
@@ -31,7 +32,7 @@ namespace solsaRo
         /// </summary>
         private AufgabeService.AufgabeItem CreateAufgabeItem()
         {
-            var aufgabeItem = new AufgabeService.AufgabeItem()
+            return new AufgabeService.AufgabeItem()
             {
                 ItemTyp = AufgabeService.ClientAppAufgabeTyp.DateiDruck,
 
@@ -47,8 +48,6 @@ namespace solsaRo
 
                 TestDateiname = tbDokument.Text
             };
-
-            return aufgabeItem;
         }
 
         private void btnDateiAuswaehlen_Click(object sender, EventArgs e)
@@ -80,7 +79,7 @@ namespace solsaRo
 
             // Trays are loaded only when the text equals an installed printer name exactly and
             // case-sensitively; partial typing leaves the list empty.
-            string drucker = System.Linq.Enumerable.FirstOrDefault<string>(System.Linq.Enumerable.OfType<string>((System.Collections.IEnumerable) PrinterSettings.InstalledPrinters), (Func<string, bool>) (c => c == cbDrucker.Text));
+            string drucker = PrinterSettings.InstalledPrinters.OfType<string>().FirstOrDefault(c => c == cbDrucker.Text);
 
             if (string.IsNullOrEmpty(drucker))
                 return;
@@ -89,7 +88,7 @@ namespace solsaRo
             {
                 PrinterName = drucker
             };
-            cbSchacht.Items.AddRange(System.Linq.Enumerable.ToArray<string>(System.Linq.Enumerable.Select<PaperSource, string>(System.Linq.Enumerable.Cast<PaperSource>((System.Collections.IEnumerable) printer.PaperSources), (Func<PaperSource, string>) (c => c.SourceName))));
+            cbSchacht.Items.AddRange(printer.PaperSources.Cast<PaperSource>().Select(c => c.SourceName).ToArray());
 
         }
 
@@ -101,7 +100,7 @@ namespace solsaRo
         {
             if (string.IsNullOrEmpty(tbDokument.Text))
             {
-                MessageBox.Show("Bitte ein Dokument auswählen", "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show("Bitte ein Dokument auswählen", "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
 
