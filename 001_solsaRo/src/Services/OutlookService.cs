@@ -44,12 +44,12 @@ namespace solsaRo.Services
 			{
 				var outlookApplication = GetApplication(10);
 				if (outlookApplication == null)
-					return ("N/A");
-				return (outlookApplication.Version);
+					return "N/A";
+				return outlookApplication.Version;
 			}
 			catch (Exception)
 			{
-				return ("N/A");
+				return "N/A";
 			}
 		}
 
@@ -105,13 +105,11 @@ namespace solsaRo.Services
 
 		public async Task<bool> DoMailErstellenAsync(OutlookItem item)
 		{
-			Application application;
-			application = GetApplication(0);
+			Application application = GetApplication(0);
 			if (application == null)
 				return false;
 
-			MailItem mailItem;
-			mailItem = application.CreateItem(OlItemType.olMailItem) as MailItem;
+			MailItem mailItem = application.CreateItem(OlItemType.olMailItem) as MailItem;
 
 			if (!string.IsNullOrEmpty(item.Postfach))
 			{
@@ -174,38 +172,35 @@ namespace solsaRo.Services
 			{
 
                 dynamic wordEditor = mailItem.GetInspector.WordEditor;
+                wordEditor.Activate();
+                dynamic range = wordEditor.Range(0, 0);
+                if (item.IsHtml)
                 {
-                    var withBlock = wordEditor;
-                    withBlock.Activate();
-                    dynamic range = withBlock.Range(0, 0);
-                    if (item.IsHtml)
-                    {
-                        string tempFile = System.IO.Path.GetTempFileName();
-                        System.IO.File.WriteAllText(tempFile, "<html><body>" + item.FeldText + "</body></html>");
-                        // Window.Selection.InsertFile saves the files with an extension .html
-                        // if the filename does not end with HTML.
-                        string tempFileHtml = tempFile + ".html";
-                        System.IO.File.Move(tempFile, tempFileHtml);
+                    string tempFile = System.IO.Path.GetTempFileName();
+                    System.IO.File.WriteAllText(tempFile, "<html><body>" + item.FeldText + "</body></html>");
+                    // Window.Selection.InsertFile saves the files with an extension .html
+                    // if the filename does not end with HTML.
+                    string tempFileHtml = tempFile + ".html";
+                    System.IO.File.Move(tempFile, tempFileHtml);
 
-	                    try
-	                    {
-		                    // The insert into the Word editor is tried up to three times with 300
-		                    // ms between attempts; the exception from the third failure is passed
-		                    // on to the caller.
-		                    await RetryOnExceptionAsync(delegate
-		                    {
-			                    withBlock.Application.Selection.InsertFile(tempFileHtml, Attachment: false);
-		                    }, 3, 300);
-	                    }
-	                    finally
-	                    {
-		                    System.IO.File.Delete(tempFileHtml);
-	                    }
-                    }
-                    else
-                    {
-                        range.Text = item.FeldText;
-                    }
+	                try
+	                {
+		                // The insert into the Word editor is tried up to three times with 300
+		                // ms between attempts; the exception from the third failure is passed
+		                // on to the caller.
+		                await RetryOnExceptionAsync(delegate
+		                {
+			                wordEditor.Application.Selection.InsertFile(tempFileHtml, Attachment: false);
+		                }, 3, 300);
+	                }
+	                finally
+	                {
+		                System.IO.File.Delete(tempFileHtml);
+	                }
+                }
+                else
+                {
+                    range.Text = item.FeldText;
                 }
             }
 			else
@@ -245,13 +240,11 @@ namespace solsaRo.Services
 
 		public async Task<bool> DoAufgabeErstellenAsync(OutlookItem item)
 		{
-			Application application;
-			application = GetApplication(0);
+			Application application = GetApplication(0);
 			if (application == null)
 				return false;
 
-			TaskItem taskItem;
-			taskItem = application.CreateItem(OlItemType.olTaskItem) as TaskItem;
+			TaskItem taskItem = application.CreateItem(OlItemType.olTaskItem) as TaskItem;
 			taskItem.Subject = item.FeldBetreff;
 			taskItem.Mileage = item.FeldReisekilometer;
 
@@ -259,20 +252,15 @@ namespace solsaRo.Services
 
 			taskItem.GetInspector.Activate();
 
-            bool isWordMail;
-           
             // The Word check uses ActiveInspector, so it depends on the Activate call just above
             // having brought this item's inspector to the front.
-            isWordMail = application.ActiveInspector().IsWordMail();
+            bool isWordMail = application.ActiveInspector().IsWordMail();
             
             if (isWordMail)
             {
                 dynamic wordEditor = application.ActiveInspector().WordEditor;
-                {
-                    var withBlock1 = wordEditor;
-                    dynamic range = withBlock1.Range(0, 0);
-                    range.Text = item.FeldText;
-                }
+                dynamic range = wordEditor.Range(0, 0);
+                range.Text = item.FeldText;
             }
             else
             {
@@ -288,13 +276,11 @@ namespace solsaRo.Services
 
 		public async Task<bool> DoTerminErstellenAsync(OutlookItem item)
 		{
-			Application application;
-			application = GetApplication(0);
+			Application application = GetApplication(0);
 			if (application == null)
 				return false;
 
-			AppointmentItem appointmentItem;
-			appointmentItem = application.CreateItem(OlItemType.olAppointmentItem) as AppointmentItem;
+			AppointmentItem appointmentItem = application.CreateItem(OlItemType.olAppointmentItem) as AppointmentItem;
 			appointmentItem.Subject = item.FeldBetreff;
 			appointmentItem.Mileage = item.FeldReisekilometer;
 
@@ -315,18 +301,13 @@ namespace solsaRo.Services
 
 			appointmentItem.GetInspector.Activate();
 
-            bool isWordMail;
-            
-            isWordMail = application.ActiveInspector().IsWordMail();
+            bool isWordMail = application.ActiveInspector().IsWordMail();
             
             if (isWordMail)
             {
                 dynamic wordEditor = application.ActiveInspector().WordEditor;
-                {
-                    var withBlock1 = wordEditor;
-                    dynamic range = withBlock1.Range(0, 0);
-                    range.Text = item.FeldText;
-                }
+                dynamic range = wordEditor.Range(0, 0);
+                range.Text = item.FeldText;
             }
             else
             {
@@ -411,7 +392,7 @@ namespace solsaRo.Services
 			// The client info is sent to the server only on a fresh connection from the first
 			// call, not from a retry. The call is not awaited, so the catch only sees exceptions
 			// thrown before its first await.
-			if (counter == 0 & isOl && _Application != null)
+			if (counter == 0 && isOl && _Application != null)
 			{
 				try
 				{
@@ -422,7 +403,7 @@ namespace solsaRo.Services
 				}
 			}
 
-			return (_Application);
+			return _Application;
 		}
 
 		/// <summary>
@@ -434,10 +415,10 @@ namespace solsaRo.Services
 			if (string.IsNullOrEmpty(_RestService.CheckIpNetzwerkVorOutlookAktion))
 				return true;
 
-			var networkInterfaces = (NetworkInterface.GetAllNetworkInterfaces());
+			var networkInterfaces = NetworkInterface.GetAllNetworkInterfaces();
 			foreach (var networkInterface in networkInterfaces)
 			{
-                var properties = (networkInterface.GetIPProperties());
+                var properties = networkInterface.GetIPProperties();
                 foreach (var unicastAddress in properties.UnicastAddresses)
 				{
 					if (unicastAddress.Address.ToString().StartsWith(_RestService.CheckIpNetzwerkVorOutlookAktion))
