@@ -52,8 +52,8 @@ namespace solsaRo
                         // Waited for, because a terminating runtime ends the process as soon as
                         // this handler returns. The report runs on a pool thread, so it never waits
                         // for the blocked thread's synchronization context.
-                        RestService restManager = Initialize.GetService<RestService>();
-                        System.Threading.Tasks.Task.Run(() => restManager.OnErrorAsync(exception)).Wait();
+                        RestService restService = Initialize.GetService<RestService>();
+                        System.Threading.Tasks.Task.Run(() => restService.OnErrorAsync(exception)).Wait();
                     });
 
                     Application.EnableVisualStyles();

@@ -20,17 +20,17 @@ namespace solsaRo.Services
         private readonly ExceptionService _ExceptionService;
         private readonly TempService _TempService;
         private readonly TaskRunService _TaskRunService;
-        private readonly IExceptionDialogService _ExceptionAusgabeManager;
+        private readonly IExceptionDialogService _ExceptionDialogService;
 
         #region Constructors
         public AufgabeService(RestService restService, ExceptionService exceptionService, TempService tempService,
-            TaskRunService taskRunService, IExceptionDialogService exceptionAusgabeManager = null)
+            TaskRunService taskRunService, IExceptionDialogService exceptionDialogService = null)
         {
             _RestService = restService;
             _ExceptionService = exceptionService;
             _TempService = tempService;
             _TaskRunService = taskRunService;
-            _ExceptionAusgabeManager = exceptionAusgabeManager;
+            _ExceptionDialogService = exceptionDialogService;
         }
         #endregion
 
@@ -68,7 +68,7 @@ namespace solsaRo.Services
                         catch (Exception ex)
                         {
                             _ExceptionService.LogException(ex);
-                            _ExceptionAusgabeManager?.ShowDialog(ex, false);
+                            _ExceptionDialogService?.ShowDialog(ex, false);
                             await _RestService.OnTaskErrorAsync(TaskTyp, item.Id, ex);
                             await _RestService.OnTaskDoneAsync(TaskTyp, item.Id);
                         }

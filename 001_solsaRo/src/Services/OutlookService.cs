@@ -17,18 +17,18 @@ namespace solsaRo.Services
 	    private readonly ExceptionService _ExceptionService;
 	    private readonly TempService _TempService;
         private readonly TaskRunService _TaskRunService;
-		private readonly IExceptionDialogService _ExceptionAusgabeManager;
+		private readonly IExceptionDialogService _ExceptionDialogService;
 		private Application _Application;
 
 		#region Constructors
         public OutlookService(RestService restService, ExceptionService exceptionService, TempService tempService,
-            TaskRunService taskRunService, IExceptionDialogService exceptionAusgabeManager = null)
+            TaskRunService taskRunService, IExceptionDialogService exceptionDialogService = null)
         {
             _RestService = restService;
 	        _ExceptionService = exceptionService;
 	        _TempService = tempService;
             _TaskRunService = taskRunService;
-            _ExceptionAusgabeManager = exceptionAusgabeManager;
+            _ExceptionDialogService = exceptionDialogService;
         }
 		#endregion
 
@@ -87,7 +87,7 @@ namespace solsaRo.Services
                         catch (Exception ex)
                         {
                             _ExceptionService.LogException(ex);
-                            _ExceptionAusgabeManager?.ShowDialog(ex, false);
+                            _ExceptionDialogService?.ShowDialog(ex, false);
                             await _RestService.OnTaskErrorAsync(TaskTyp, item.Id, ex);
                             await _RestService.OnTaskDoneAsync(TaskTyp, item.Id);
                         }
@@ -368,7 +368,7 @@ namespace solsaRo.Services
 		{
 			if (!CanConnectToOutlook())
 				return null;
-			bool isOl = _Application == null;
+			bool isNewApplication = _Application == null;
 
 			try
 			{
@@ -392,7 +392,7 @@ namespace solsaRo.Services
 			// The client info is sent to the server only on a fresh connection from the first
 			// call, not from a retry. The call is not awaited, so the catch only sees exceptions
 			// thrown before its first await.
-			if (counter == 0 && isOl && _Application != null)
+			if (counter == 0 && isNewApplication && _Application != null)
 			{
 				try
 				{

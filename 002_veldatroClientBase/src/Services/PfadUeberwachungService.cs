@@ -20,9 +20,9 @@ namespace veldatroClientBase.Services
         private List<RestService.PfadUeberwachungItem> _PfadList;
         private List<FileCreatedItem> _FileCreatedList;
 
-        public PfadUeberwachungService(RestService restManager, ExceptionService exceptionService)
+        public PfadUeberwachungService(RestService restService, ExceptionService exceptionService)
         {
-            _RestService = restManager;
+            _RestService = restService;
             _ExceptionService = exceptionService;
 
             _PfadList = new List<RestService.PfadUeberwachungItem>();
