@@ -43,9 +43,8 @@ namespace veldatroClientBase.Services
 
                 // Aggregates are flattened and each inner exception is formatted recursively; the
                 // loop then stops, because Flatten already covers the nested chain.
-                if (exception is System.AggregateException)
+                if (exception is AggregateException aggregateException)
                 {
-                    var aggregateException = (System.AggregateException)exception;
                     foreach (var innerException in aggregateException.Flatten().InnerExceptions)
                     {
                         result += GetFormattedExceptionText(innerException);
@@ -56,10 +55,8 @@ namespace veldatroClientBase.Services
                 else
                 {
                     // StackTrace des ReflectionTypeLoadException ausgeben
-                    if (exception is ReflectionTypeLoadException)
+                    if (exception is ReflectionTypeLoadException reflectionTypeLoadException)
                     {
-                        var reflectionTypeLoadException = (ReflectionTypeLoadException)exception;
-
                         result += "Types:\r\n";
                         foreach (var type in reflectionTypeLoadException.Types)
                         {
@@ -75,17 +72,15 @@ namespace veldatroClientBase.Services
                     }
 
                     // Filename und FusionLog des FileLoadException ausgeben
-                    if (exception is System.IO.FileLoadException)
+                    if (exception is FileLoadException fileLoadException)
                     {
-                        var fileLoadException = (System.IO.FileLoadException)exception;
                         result += "FileName: " + fileLoadException.FileName + "\r\n";
                         result += "FusionLog: " + fileLoadException.FusionLog + "\r\n";
                     }
 
                     // ErrorCode des ExternalException ausgeben
-                    if (exception is System.Runtime.InteropServices.ExternalException)
+                    if (exception is ExternalException externalException)
                     {
-                        var externalException = (ExternalException)exception;
                         result += string.Format("External-Exception-Error-Code: {0}\r\n", externalException.ErrorCode);
                     }
 
@@ -139,7 +134,7 @@ namespace veldatroClientBase.Services
         /// </summary>
         public void LogInformation(string text)
         {
-            var errorLogFile = Path.Combine(GetLogDirectory(), string.Format("info_{0:yyyyMMdd}.txt", DateTime.Today));
+            var infoLogFile = Path.Combine(GetLogDirectory(), string.Format("info_{0:yyyyMMdd}.txt", DateTime.Today));
 
             var sb = new StringBuilder();
             sb.AppendLine(string.Format("{0:g}", DateTime.Now));
@@ -148,7 +143,7 @@ namespace veldatroClientBase.Services
             sb.AppendLine("");
 
             lock (_LogSync)
-                File.AppendAllText(errorLogFile, sb.ToString());
+                File.AppendAllText(infoLogFile, sb.ToString());
         }
     }
 }
